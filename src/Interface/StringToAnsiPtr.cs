@@ -1,0 +1,69 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace GppProxy
+{
+	internal class StringToAnsiPtr : IDisposable
+	{
+		private IntPtr ptr;
+
+		public StringToAnsiPtr(string str)
+		{
+			ptr = IntPtr.Zero;
+			SetString(str);
+		}
+
+		public StringToAnsiPtr()
+		{
+			ptr = IntPtr.Zero;
+		}
+
+		private void Destroy()
+		{
+			FreeNative();
+		}
+
+		private void FreeNative()
+		{
+			Free();
+		}
+
+		public void SetString(string str)
+		{
+			Free();
+			IntPtr intPtr = Marshal.StringToCoTaskMemAnsi(str);
+			ptr = intPtr;
+		}
+
+		public void Free()
+		{
+			if (ptr != IntPtr.Zero)
+			{
+				Marshal.FreeCoTaskMem(ptr);
+				ptr = IntPtr.Zero;
+			}
+		}
+
+		public unsafe sbyte* op_Implicit()
+		{
+			void* pointer = ((IntPtr)ptr).ToPointer();
+			return (sbyte*)pointer;
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				Destroy();
+				return;
+			}
+			FreeNative();
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

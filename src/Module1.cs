@@ -1,0 +1,311 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+
+internal partial class Module1 {
+    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public static extern void Sleep(uint p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int GetTimeWeek(GpsTime* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern double GetTimeSeconds(GpsTime* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern DGPSAntInfo* ConstructAntInfo(DGPSAntInfo* p0, [In] DGPSAntInfo* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void DestroyAntInfo(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void SetAntInfoValues(DGPSAntInfo* p0, [In] double p1, [In] double p2);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern sbyte* GetAntennaName(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern double GetAntInfoFirstValue(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern double GetAntInfoSecondValue(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe static extern bool IsAntInfoValid(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern uint FormatConverterThreadProc(void* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern uint DGPSProcessThreadProc(void* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern uint DGPSPreProcThreadProc(void* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int GetRINEX302FileNames([In] sbyte* p0, [Out] sbyte* p1, [Out] sbyte* p2);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void GetSiRFTemplate([In] sbyte* p0, [Out] sbyte* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckT02file([In] sbyte* p0, [In] int* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckPromarkfile([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckSirffile([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckQuarkfile([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckObsFileExt([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int CheckBfile([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern sbyte* strcpy([Out] sbyte* p0, [In] sbyte* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern uint strlen([In] sbyte* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void GppDeleteObject(int p0, [Out] void* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* GppCreateObject(int p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* memcpy([Out] void* p0, [In] void* p1, uint p2);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe static extern bool GetPhaseCenterVariation(DGPSAntInfo* p0, [In] DGPSAntFrequencyType p1, [In] double p2, double* p3);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void SetAntInfoValue(DGPSAntInfo* p0, [In] double p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe static extern bool GetPhaseCenterOffset(DGPSAntInfo* p0, [In] DGPSAntFrequencyType p1, [In] GpsCoord p2, [Out] double* p3);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void SetAntOffsets(DGPSAntInfo* p0, [In] double p1, [In] double p2, [In] double p3);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void SetAntennaName(DGPSAntInfo* p0, sbyte* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern DGPSAntInfo* ConstructAntInfo(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe static extern bool IsTimeValid(GpsTime* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void SetTime(GpsTime* p0, [In] int p1, [In] double p2);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern GpsTime* ConstructGpsTime(GpsTime* p0, [In] int p1, [In] double p2);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* @new(uint p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern GpsTime* ConstructGpsTime([In] GpsTime* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void delete([In] void* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void ResetAntInfo(DGPSAntInfo* p0);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void AssignAntInfo(DGPSAntInfo* p0, [In] DGPSAntInfo* p1);
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* memset([Out] void* p0, [In] int p1, uint p2);
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsSatGps([In] int idSat) {
+        int a;
+        if (idSat > 0 && idSat <= 32) {
+            a = 1;
+        } else {
+            a = 0;
+        }
+        bool c = (byte)a != 0;
+        return c;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsSatGln([In] int idSat) {
+        int a;
+        if (idSat > 32 && idSat <= 64) {
+            a = 1;
+        } else {
+            a = 0;
+        }
+        bool c = (byte)a != 0;
+        return c;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsSatWaas([In] int idSat) {
+        int a;
+        if (idSat > 64 && idSat <= 96) {
+            a = 1;
+        } else {
+            a = 0;
+        }
+        bool c = (byte)a != 0;
+        return c;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool ObservationCodeEquals(ObservationCode* a, [In] ObservationCode* oc) {
+        int c;
+        if (*(sbyte*)a == *(sbyte*)oc && *(sbyte*)((nint)a + 1) == *(sbyte*)((nint)oc + 1)) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool i = (byte)c != 0;
+        return i;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasCodeValue(GpsMeasData* a) {
+        int g;
+        if (*(double*)((nint)a + 8) != 0d) {
+            g = 1;
+        } else {
+            g = 0;
+        }
+        bool h = (byte)g != 0;
+        return h;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasPhaseValue(GpsMeasData* a) {
+        int g;
+        if (*(double*)((nint)a + 16) != 0d) {
+            g = 1;
+        } else {
+            g = 0;
+        }
+        bool h = (byte)g != 0;
+        return h;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMeasFlag3Set(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 58) & 8) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMeasFlag4Set(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 58) & 16) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMeasFlag2Set(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 58) & 4) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMeasFlag7Set(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 58) & 128) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMeasFlag6Set(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 58) & 64) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasMeasStatusBits(GpsMeasData* a) {
+        int c;
+        if ((*(byte*)((nint)a + 24) & 15) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+    internal unsafe static void ClearMeasData(GpsMeasData* a) {
+        memset((void*)a, 0, 72u);
+    }
+    internal unsafe static GpsSatData* InitSatData(GpsSatData* a) {
+        *(int*)a = 6;
+        return a;
+    }
+    internal unsafe static void ResetSatData(GpsSatData* a) {
+        *(int*)((nint)a + 4) = 0;
+        *(int*)((nint)a + 12) = 0;
+        *(int*)((nint)a + 8) = 0;
+        *(int*)((nint)a + 124) = 0;
+    }
+    internal unsafe static int GetMeasCount(GpsSatData* a) {
+        int b = *(int*)((nint)a + 124);
+        return b;
+    }
+    internal unsafe static GpsMeasData* GetMeasAt(GpsSatData* a, int i) {
+        GpsMeasData* b;
+        if (i < *(int*)((nint)a + 124)) {
+            b = (GpsMeasData*)((nint)a + 128 + i * 72);
+        } else {
+            b = null;
+        }
+        return b;
+    }
+    internal unsafe static GpsMeasData* AddMeas(GpsSatData* a, int type) {
+        GpsMeasData* b = fs(a, type);
+        GpsMeasData* c;
+        if (b != null) {
+            c = b;
+        } else {
+            b = (GpsMeasData*)((nint)a + 128 + *(int*)((nint)a + 124) * 72);
+            ClearMeasData(b);
+            sbyte* code = (sbyte*)b;
+            if (type == 0) {
+                code[0] = (sbyte)'1';
+                code[1] = (sbyte)'C';
+            } else if (type == 1) {
+                code[0] = (sbyte)'1';
+                code[1] = (sbyte)'P';
+            } else if (type == 2) {
+                code[0] = (sbyte)'2';
+                code[1] = (sbyte)'P';
+            } else if (type == 3) {
+                code[0] = (sbyte)'2';
+                code[1] = (sbyte)'C';
+            }
+            *(int*)((nint)a + 124) = *(int*)((nint)a + 124) + 1;
+            c = b;
+        }
+        return c;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasCodeForType(GpsSatData* a, int type) {
+        bool b;
+        GpsMeasData* meas = hv(a, type);
+        if (meas != null) {
+            b = HasCodeValue(meas);
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasPhaseForType(GpsSatData* a, int type) {
+        bool b;
+        GpsMeasData* meas = hv(a, type);
+        if (meas != null) {
+            b = HasPhaseValue(meas);
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool HasDescriptorFlag(GpsDescriptorRecords* a, GpsDescriptorFields.Flags index) {
+        int c;
+        if ((*(int*)((nint)a + 208976) & (int)index) != 0) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool d = (byte)c != 0;
+        return d;
+    }
+}
