@@ -7,6 +7,11 @@ namespace GppProxy
 	{
 		private unsafe GpsMeasData* gpsMeasData;
 
+		internal unsafe MGpsMeasData(GpsMeasData* gpsMeasData)
+		{
+			this.gpsMeasData = gpsMeasData;
+		}
+
 		public unsafe double rawRange => *(double*)((IntPtr)gpsMeasData + 8);
 
 		public unsafe double carPhase => *(double*)((IntPtr)gpsMeasData + 16);

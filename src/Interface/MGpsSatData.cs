@@ -7,6 +7,11 @@ namespace GppProxy
 	{
 		private unsafe GpsSatData* satData;
 
+		internal unsafe MGpsSatData(GpsSatData* satData)
+		{
+			this.satData = satData;
+		}
+
 		public unsafe sbyte system => (sbyte)(*(int*)satData);
 
 		public unsafe int idSat => *(int*)((IntPtr)satData + 4);

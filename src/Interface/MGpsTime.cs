@@ -7,6 +7,11 @@ namespace GppProxy
 	{
 		private unsafe GpsTime* time;
 
+		public unsafe MGpsTime(int wn, double sec)
+		{
+			time = Module1.ConstructGpsTime((GpsTime*)Module1.@new((uint)sizeof(GpsTime)), wn, sec);
+		}
+
 		internal unsafe GpsTime* GetWrappedObject()
 		{
 			GpsTime* result = time;

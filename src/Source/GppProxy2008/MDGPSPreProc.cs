@@ -78,6 +78,11 @@ namespace GppProxy
             return (0 == InitBfiles() ? true : false);
         }
 
+        unsafe int InitBfiles()
+        {
+            return Module1.InitBfiles(preProc);
+        }
+
         public void StartAsync()
         {
             Thread thread = null;

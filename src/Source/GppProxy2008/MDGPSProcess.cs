@@ -67,6 +67,11 @@ namespace GppProxy
             SetAntInfo(rcvr, antInfo, MDGPSAntPCVType.DGPS_RELATIVE_PCV);
         }
 
+        public unsafe void SetAntInfo(MDGpsRcvr rcvr, MDGPSAntInfo antInfo, MDGPSAntPCVType pcvType)
+        {
+            Module1.SetAntInfo(process, (int)rcvr, antInfo.GetWrappedObject(), (int)pcvType);
+        }
+
 
         #endregion
 
