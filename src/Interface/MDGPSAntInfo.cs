@@ -7,6 +7,11 @@ namespace GppProxy
 	{
 		private unsafe DGPSAntInfo* antInfo;
 
+		public unsafe MDGPSAntInfo()
+		{
+			antInfo = Module1.ConstructAntInfo((DGPSAntInfo*)Module1.@new((uint)sizeof(DGPSAntInfo)));
+		}
+
 		internal unsafe DGPSAntInfo* GetWrappedObject()
 		{
 			DGPSAntInfo* result = antInfo;

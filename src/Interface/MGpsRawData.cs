@@ -8,6 +8,17 @@ namespace GppProxy
 	{
 		private unsafe GpsRawData* rawData;
 
+		public unsafe MGpsRawData()
+		{
+			rawData = (GpsRawData*)Module1.@new((uint)sizeof(GpsRawData));
+			Module1.memset(rawData, 0, (uint)sizeof(GpsRawData));
+			Module1.ConstructGpsTime((GpsTime*)rawData);
+			for (int i = 0; i < 96; i++)
+			{
+				Module1.InitSatData((GpsSatData*)((IntPtr)rawData + 304 + i * 1496));
+			}
+		}
+
 		public unsafe MGpsTime rcvTime
 		{
 			get

@@ -114,3 +114,41 @@ void SetGpsTime(GpsTime *t, int week, double seconds) { ConstructGpsTimeWnTow(t,
 int GetGpsTimeWn(const GpsTime *t) { return t->week; }
 double GetGpsTimeTow(const GpsTime *t) { return t->seconds; }
 bool IsGpsTime(const GpsTime *t) { return t->week >= 0 && t->seconds >= 0.0 && t->seconds < 604800.0; }
+
+void del_antInfo(DGPSAntInfo *a) { memset(a, 0, sizeof *a); }
+
+DGPSAntInfo *ConstructAntInfo(DGPSAntInfo *a)
+{
+    del_antInfo(a);
+    return a;
+}
+
+void DestroyAntInfo(DGPSAntInfo *a) { (void)a; }
+void copy_antInfo(DGPSAntInfo *a, const DGPSAntInfo *from) { *a = *from; }
+
+void SetAntModel(DGPSAntInfo *a, const char *model)
+{
+    strncpy(a->model, model, sizeof a->model - 1);
+    a->model[sizeof a->model - 1] = '\0';
+}
+
+const char *GetAntModel(const DGPSAntInfo *a) { return a->model; }
+
+void SetRadiusOffset(DGPSAntInfo *a, double radius, double offset)
+{
+    a->radius = radius;
+    a->offsetSHMP = offset;
+}
+
+double GetRadius_4DGPS(const DGPSAntInfo *a) { return a->radius; }
+double GetOffsetSHMP_4DGPS(const DGPSAntInfo *a) { return a->offsetSHMP; }
+
+void SetZenithGrid(DGPSAntInfo *a, double zen1, double zen2, double dzen)
+{
+    a->zen1 = zen1;
+    a->zen2 = zen2;
+    a->dzen = dzen;
+}
+
+void SetAzimuthGrid(DGPSAntInfo *a, double dazi) { a->dazi = dazi; }
+bool IsAzimuthDependent(const DGPSAntInfo *a) { return a->dazi > 0.0; }

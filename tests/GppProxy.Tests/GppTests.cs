@@ -81,13 +81,109 @@ namespace GppProxy.Tests
         }
 
         [Fact]
-        public void DGPSProcessRunsAsync()
+        public void DGPSProcessRunsAsyncWithBaseAndRoverAntennas()
         {
             using (MDGPSProcess process = new MDGPSProcess())
+            using (MDGPSAntInfo antInfo = new MDGPSAntInfo())
             {
+                antInfo.SetAntModel("ASH700936D_M");
+                process.SetAntInfo(MDGpsRcvr.DGPS_RCVR_BASE, antInfo);
+                process.SetAntInfo(MDGpsRcvr.DGPS_RCVR_ROVER, antInfo, MDGPSAntPCVType.DGPS_ABSOLUTE_PCV);
                 Assert.Equal(-1, process.GetCompletCode());
                 process.StartAsync();
                 Assert.Equal(1, WaitForCompletCode(process.GetCompletCode));
+            }
+        }
+
+        [Fact]
+        public void AntennaInfoKeepsModelAndGridsCopiesAndClears()
+        {
+            using (MDGPSAntInfo antInfo = new MDGPSAntInfo())
+            using (MDGPSAntInfo copy = new MDGPSAntInfo())
+            {
+                antInfo.SetAntModel("ASH700936D_M");
+                antInfo.SetRadiusOffset(0.1905, 0.0345);
+                antInfo.SetZenithGrid(0.0, 90.0, 5.0);
+                Assert.Equal("ASH700936D_M", antInfo.GetAntModel());
+                Assert.Equal(0.1905, antInfo.GetRadius());
+                Assert.Equal(0.0345, antInfo.GetOffsetSHMP());
+                Assert.False(antInfo.IsAzimuth());
+                antInfo.SetAzimuthGrid(5.0);
+                Assert.True(antInfo.IsAzimuth());
+
+                copy.SetAntInfo(antInfo);
+                antInfo.Clear();
+                Assert.Equal("", antInfo.GetAntModel());
+                Assert.Equal(0.0, antInfo.GetRadius());
+                Assert.False(antInfo.IsAzimuth());
+                Assert.Equal("ASH700936D_M", copy.GetAntModel());
+                Assert.Equal(0.0345, copy.GetOffsetSHMP());
+                Assert.True(copy.IsAzimuth());
+            }
+        }
+
+        [Fact]
+        public void RawDataKeepsFieldsTimeAndSatelliteSlots()
+        {
+            using (MGpsRawData rawData = new MGpsRawData())
+            using (MGpsTime time = new MGpsTime(1500, 250.0))
+            {
+                using (MGpsTime unset = rawData.rcvTime)
+                {
+                    Assert.False(unset.IsValid());
+                }
+                rawData.rcvTime = time;
+                rawData.navX = 4027881.5;
+                rawData.pdop = 17;
+                rawData.numSats = 2;
+                rawData.bIsValidClock = true;
+                using (MGpsTime rcvTime = rawData.rcvTime)
+                {
+                    Assert.Equal(1500, rcvTime.Week);
+                    Assert.Equal(250.0, rcvTime.SecOfWeek);
+                }
+                Assert.Equal(4027881.5, rawData.navX);
+                Assert.Equal(17, rawData.pdop);
+                Assert.Equal(2, rawData.numSats);
+                Assert.True(rawData.bIsValidClock);
+                Assert.False(rawData.bIsValidPdop);
+
+                MGpsSatData satData = rawData[3];
+                satData.AddSlot((int)MDataType.L1P);
+                satData.AddSlot((int)MDataType.L1P);
+                Assert.Equal(1, satData.slotSize);
+                Assert.NotNull(satData.GetSlot((int)MDataType.L1P));
+                Assert.Null(satData.GetSlot((int)MDataType.L2P));
+                Assert.NotNull(satData.GetSlotByNumber(0));
+                Assert.Null(satData.GetSlotByNumber(1));
+                Assert.False(satData.IsRangeValid((int)MDataType.L1P));
+                Assert.False(satData.IsPhaseValid((int)MDataType.L1P));
+
+                rawData[4] = satData;
+                satData.MInvalidate();
+                Assert.Equal(0, satData.slotSize);
+                Assert.Equal(1, rawData[4].slotSize);
+                Assert.NotNull(rawData[4].GetSlot((int)MDataType.L1P));
+            }
+        }
+
+        [Fact]
+        public void FileInfoKeepsCountersAndSatelliteList()
+        {
+            using (MDGPSFileInfo fileInfo = new MDGPSFileInfo())
+            {
+                Assert.Equal(0, fileInfo.invalidEpoch);
+                fileInfo.invalidEpoch = 3;
+                fileInfo.warning2PQ = 4;
+                fileInfo.numberSvAvailable = 2;
+                fileInfo[0] = 5;
+                fileInfo[96] = 1;
+                Assert.Equal(3, fileInfo.invalidEpoch);
+                Assert.Equal(4, fileInfo.warning2PQ);
+                Assert.Equal(2, fileInfo.numberSvAvailable);
+                Assert.Equal(5, fileInfo[0]);
+                Assert.Equal(1, fileInfo[96]);
+                Assert.Equal(0, fileInfo.warning2LL);
             }
         }
 

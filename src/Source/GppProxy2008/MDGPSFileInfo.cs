@@ -8,6 +8,12 @@ namespace GppProxy
     {
         unsafe DGPSFileInfo* fileInfo;
 
+        public unsafe MDGPSFileInfo()
+        {
+            fileInfo = (DGPSFileInfo*)Module1.@new((uint)sizeof(DGPSFileInfo));
+            Module1.memset(fileInfo, 0, (uint)sizeof(DGPSFileInfo));
+        }
+
         private void Destroy()
         {
             Free();
