@@ -263,8 +263,9 @@ internal partial class Module1 {
         }
         GpsMeasData* b = null;
         for (int i = 0; i < GetMeasSlotSize(a) && b == null; i++) {
-            if (ObservationCodeEquals((ObservationCode*)GetMeasSlotByNumber(a, i), &oc)) {
-                b = GetMeasSlotByNumber(a, i);
+            GpsMeasData* meas = GetMeasSlotByNumber(a, i);
+            if (ObservationCodeEquals((ObservationCode*)meas, &oc)) {
+                b = meas;
             }
         }
         return b;
