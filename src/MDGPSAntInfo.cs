@@ -27,16 +27,7 @@ namespace GppProxy
 		{
 			if (antInfo != null)
 			{
-				DGPSAntInfo* ptr = antInfo;
-				void* ptr2;
-				if (ptr != null)
-				{
-					ptr2 = Module1.CollectionItemVectorDGPSAntInfoDestructor(ptr, 1u);
-				}
-				else
-				{
-					ptr2 = null;
-				}
+				Module1.DeleteAntInfo(antInfo, 1u);
 				antInfo = null;
 			}
 		}
@@ -48,8 +39,7 @@ namespace GppProxy
 
 		public unsafe void SetAntModel(string antModel)
 		{
-			StringToAnsiPtr stringToAnsiPtr = null;
-			stringToAnsiPtr = new StringToAnsiPtr(antModel);
+			StringToAnsiPtr stringToAnsiPtr = new StringToAnsiPtr(antModel);
 			Module1.SetAntModel(antInfo, stringToAnsiPtr.op_Implicit());
 		}
 
@@ -75,9 +65,7 @@ namespace GppProxy
 
 		public unsafe string GetAntModel()
 		{
-			string result;
-			IntPtr intPtr = new IntPtr(Module1.GetAntModel(antInfo));
-			result = Marshal.PtrToStringAnsi(intPtr);
+			string result = Marshal.PtrToStringAnsi(new IntPtr(Module1.GetAntModel(antInfo)));
 			return result;
 		}
 

@@ -330,7 +330,7 @@ internal partial class Module1 {
         bool d = (byte)c != 0;
         return d;
     }
-    internal unsafe static void* CollectionItemVectorDGPSAntInfoDestructor(DGPSAntInfo* a, uint flags) {
+    internal unsafe static void* DeleteAntInfo(DGPSAntInfo* a, uint flags) {
         DestroyAntInfo(a);
         if ((flags & 1) != 0) {
             delete((void*)a);
