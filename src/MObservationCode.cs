@@ -24,16 +24,7 @@ namespace GppProxy
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool op_Equality(MObservationCode moc)
 		{
-			int num;
-			if (n == moc.n && a == moc.a)
-			{
-				num = 1;
-			}
-			else
-			{
-				num = 0;
-			}
-			bool result = num != 0;
+			bool result = n == moc.n && a == moc.a;
 			return result;
 		}
 	}

@@ -96,135 +96,51 @@ internal partial class Module1 {
     public unsafe static extern void SetAntInfo(DGPSProcess* p0, [In] int p1, [In] DGPSAntInfo* p2, [In] int p3);
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSatGps([In] int idSat) {
-        int a;
-        if (idSat > 0 && idSat <= 32) {
-            a = 1;
-        } else {
-            a = 0;
-        }
-        bool c = (byte)a != 0;
-        return c;
+        return idSat > 0 && idSat <= 32;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSatGln([In] int idSat) {
-        int a;
-        if (idSat > 32 && idSat <= 64) {
-            a = 1;
-        } else {
-            a = 0;
-        }
-        bool c = (byte)a != 0;
-        return c;
+        return idSat > 32 && idSat <= 64;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSatWaas([In] int idSat) {
-        int a;
-        if (idSat > 64 && idSat <= 96) {
-            a = 1;
-        } else {
-            a = 0;
-        }
-        bool c = (byte)a != 0;
-        return c;
+        return idSat > 64 && idSat <= 96;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ObservationCodeEquals(ObservationCode* a, [In] ObservationCode* oc) {
-        int c;
-        if (*(sbyte*)a == *(sbyte*)oc && *(sbyte*)((nint)a + 1) == *(sbyte*)((nint)oc + 1)) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool i = (byte)c != 0;
-        return i;
+        return *(sbyte*)a == *(sbyte*)oc && *(sbyte*)((nint)a + 1) == *(sbyte*)((nint)oc + 1);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsRangeValidf(GpsMeasData* a) {
-        int g;
-        if (*(double*)((nint)a + 8) != 0d) {
-            g = 1;
-        } else {
-            g = 0;
-        }
-        bool h = (byte)g != 0;
-        return h;
+        return *(double*)((nint)a + 8) != 0d;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsPhaseValidf(GpsMeasData* a) {
-        int g;
-        if (*(double*)((nint)a + 16) != 0d) {
-            g = 1;
-        } else {
-            g = 0;
-        }
-        bool h = (byte)g != 0;
-        return h;
+        return *(double*)((nint)a + 16) != 0d;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsRangeQuestionablef(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 58) & 8) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 58) & 8) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsRangeUnstablef(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 58) & 16) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 58) & 16) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsPhaseQuestionablef(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 58) & 4) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 58) & 4) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsLossOfLockf(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 58) & 128) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 58) & 128) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsCycleSlipf(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 58) & 64) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 58) & 64) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsPolarityKnownf(GpsMeasData* a) {
-        int c;
-        if ((*(byte*)((nint)a + 24) & 15) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(byte*)((nint)a + 24) & 15) != 0;
     }
     internal unsafe static void MInitf(GpsMeasData* a) {
         memset((void*)a, 0, 72u);
@@ -321,14 +237,7 @@ internal partial class Module1 {
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ExistDataForField(GpsDescriptorRecords* a, GpsDescriptorFields.Flags index) {
-        int c;
-        if ((*(int*)((nint)a + 208976) & (int)index) != 0) {
-            c = 1;
-        } else {
-            c = 0;
-        }
-        bool d = (byte)c != 0;
-        return d;
+        return (*(int*)((nint)a + 208976) & (int)index) != 0;
     }
     internal unsafe static void* DeleteAntInfo(DGPSAntInfo* a, uint flags) {
         DestroyAntInfo(a);
