@@ -64,10 +64,9 @@ namespace GppProxy
 
 		public static unsafe double operator -(MGpsTime mtime1, MGpsTime mtime2)
 		{
-			GpsTime* wrappedObject;
-			GpsTime* wrappedObject2 = mtime1.GetWrappedObject();
-			wrappedObject = mtime2.GetWrappedObject();
-			double result = (double)(Module1.GetGpsTimeWn(wrappedObject2) - Module1.GetGpsTimeWn(wrappedObject)) * 604800.0 + (Module1.GetGpsTimeTow(wrappedObject2) - Module1.GetGpsTimeTow(wrappedObject));
+			GpsTime* time1 = mtime1.GetWrappedObject();
+			GpsTime* time2 = mtime2.GetWrappedObject();
+			double result = (Module1.GetGpsTimeWn(time1) - Module1.GetGpsTimeWn(time2)) * 604800.0 + (Module1.GetGpsTimeTow(time1) - Module1.GetGpsTimeTow(time2));
 			return result;
 		}
 
