@@ -10,8 +10,8 @@ namespace GppProxy
 
 		public MDGPSBiasInfo()
 		{
-			dBiasL1 = new double[16];
-			dBiasL2 = new double[16];
+			dBiasL1 = new double[BiasCount];
+			dBiasL2 = new double[BiasCount];
 		}
 	}
 }
