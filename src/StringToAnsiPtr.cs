@@ -31,8 +31,7 @@ namespace GppProxy
 		public void SetString(string str)
 		{
 			Free();
-			IntPtr intPtr = Marshal.StringToCoTaskMemAnsi(str);
-			ptr = intPtr;
+			ptr = Marshal.StringToCoTaskMemAnsi(str);
 		}
 
 		public void Free()
@@ -46,8 +45,7 @@ namespace GppProxy
 
 		public unsafe sbyte* op_Implicit()
 		{
-			void* pointer = ((IntPtr)ptr).ToPointer();
-			return (sbyte*)pointer;
+			return (sbyte*)ptr.ToPointer();
 		}
 
 		protected virtual void Dispose(bool disposing)
