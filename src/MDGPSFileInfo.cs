@@ -239,15 +239,11 @@ namespace GppProxy
 
         #region IDisposable Members
 
-        #region IDisposable Members
-
         public void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);
         }
-
-        #endregion
 
         #endregion
     }

@@ -75,7 +75,7 @@ namespace GppProxy
         [return: MarshalAs(UnmanagedType.U1)]
         public bool Start()
         {
-            return (0 == InitBfiles() ? true : false);
+            return 0 == InitBfiles();
         }
 
         unsafe int InitBfiles()
@@ -87,7 +87,6 @@ namespace GppProxy
         {
             Thread thread = null;
 
-            thread = null;
             completCode = -1;
             thread = new Thread(new ParameterizedThreadStart(Gpp.MDGPSPreProcThreadProc));
             thread.Priority = ThreadPriority.Highest;

@@ -81,7 +81,6 @@ namespace GppProxy
         {
             Thread thread = null;
 
-            thread = null;
             completCode = -1;
             thread = new Thread(new ParameterizedThreadStart(Gpp.MDGPSProcessThreadProc));
             thread.Priority = ThreadPriority.Highest;

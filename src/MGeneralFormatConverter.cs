@@ -64,7 +64,6 @@ namespace GppProxy
         {
             Thread thread = null;
 
-            thread = null;
             thread = new Thread(new ParameterizedThreadStart(Gpp.MFormatConverterThreadProc));
             thread.Priority = ThreadPriority.Highest;
             thread.Start(this);
